@@ -1,0 +1,57 @@
+using System.Runtime.Serialization.Formatters.Binary;
+using System.IO;
+using System.Collections;
+
+namespace Me.EldeLix.UnityUtility.MVC
+{
+    public abstract class Model
+    {
+        #region Base members
+
+        public abstract IEnumerator Initialize();
+
+        public FileStream SaveDat
+        {
+            get
+            {
+                FileStream writer = new FileStream(ModelPersistedInFile,
+                    FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
+                return writer;
+            }
+        }
+
+        public FileStream ReadDat 
+        {
+            get
+            {
+                FileStream reader = new FileStream(ModelPersistedInFile,
+                    FileMode.OpenOrCreate, FileAccess.Read, FileShare.Read);
+                return reader;
+            }
+        }
+
+        private string persistantDataPath;
+        public string PersistantDataPath
+        {
+            get
+            {
+                return persistantDataPath;
+            }
+            set
+            {
+                persistantDataPath = value;
+                ModelPersistedInFile = persistantDataPath + Path.DirectorySeparatorChar + GetType().Name + extension;
+            }
+        }
+        public string ModelPersistedInFile { get; private set; }
+        #endregion
+
+        #region Maintaining user highscore
+
+        private const string extension = ".json";
+
+        protected BinaryFormatter binaryFormatter = new BinaryFormatter();
+
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Me.EldeLix.Utility
+{
+    public interface LocationProvider
+    {
+        Vector3 Location { get; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Me.EldeLix.Utility
+{
+    public enum Signum { Plus = 1, Minus = -1 }
+}
