@@ -61,6 +61,10 @@ namespace Tests
             Assert.Equal(original.triangles.Select(index => original.vertices[index]), mesh.vertices);
             Assert.Equal(original.triangles.Select(index => original.colors[index]), mesh.colors);
             Assert.Equal(original.triangles.Select(index => original.uv[index]), mesh.uv);
+
+            Mesh large = new Mesh { vertices = original.vertices, triangles = Enumerable.Repeat(original.triangles, 11000).SelectMany(triangles => triangles).ToArray() };
+            WaveMesh.Facetize(large);
+            Assert.Equal(66000, large.vertices.Length);
         }
 
         [Fact]

@@ -127,7 +127,7 @@ namespace Me.EldeLix.UnityUtility
             }
             if (Input.GetKeyDown(KeyCode.P))
             {
-                ScreenCapture.CaptureScreenshot("Shots" + System.IO.Path.PathSeparator + "shotAt" + DateTime.Now.Ticks + ".png", 2);
+                ScreenCapture.CaptureScreenshot("Shots" + System.IO.Path.DirectorySeparatorChar + "shotAt" + DateTime.Now.Ticks + ".png", 2);
             }
         }
         #endregion

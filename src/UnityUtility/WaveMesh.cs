@@ -134,6 +134,8 @@ namespace Me.EldeLix.UnityUtility
                 }
             }
 
+            if (numVertices > ushort.MaxValue)
+                mesh.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
             mesh.vertices = newVertices;
 
             mesh.boneWeights = newBoneWeights;

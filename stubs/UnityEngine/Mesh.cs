@@ -1,6 +1,15 @@
 // Stand-in for the Unity engine: a mesh's vertex data and sub-meshes, with only the members that src/ calls.
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.Rendering;
+
+namespace UnityEngine.Rendering
+{
+    public enum IndexFormat
+    {
+        UInt16 = 0, UInt32 = 1
+    }
+}
 
 namespace UnityEngine
 {
@@ -13,7 +22,22 @@ namespace UnityEngine
     {
         private List<(int[] indices, MeshTopology topology)> subMeshes = new List<(int[] indices, MeshTopology topology)>();
 
-        public Vector3[] vertices { get => field ?? []; set; }
+        public IndexFormat indexFormat { get; set; }
+
+        /// <summary>Like the engine, rejects more vertices than 16-bit indices can reach, unless indexFormat is UInt32.</summary>
+        public Vector3[] vertices
+        {
+            get => field ?? [];
+            set
+            {
+                if (indexFormat == IndexFormat.UInt16 && value != null && value.Length > ushort.MaxValue)
+                {
+                    Debug.Log("Mesh.vertices is too large for 16-bit indices.");
+                    return;
+                }
+                field = value;
+            }
+        }
         public Vector3[] normals { get => field ?? []; set; }
         public Vector4[] tangents { get => field ?? []; set; }
         public Vector2[] uv { get => field ?? []; set; }
