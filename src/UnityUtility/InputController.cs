@@ -17,7 +17,7 @@ namespace Me.EldeLix.UnityUtility
 
         private Vector3 UpDirection = new Vector3(0, 1, 0);
         private Vector3 LeftDirection = new Vector3(-1, 0, 0);
-        private Vector3 RigthDirection = new Vector3(1, 0, 0);
+        private Vector3 RightDirection = new Vector3(1, 0, 0);
         private Vector3 DownDirection = new Vector3(0, -1, 0);
 
         private bool isGestureStarted;
@@ -162,7 +162,7 @@ namespace Me.EldeLix.UnityUtility
                     if (diff.magnitude > 100)
                     {
                         isGestureFired = true;
-                        OnSwipeTresholdPassed();
+                        OnSwipeThresholdPassed();
                     }
                     else if (diff.magnitude < 10 && timeSinceGestureStarted >= delayBeforeRecognisingGestureAsTapInSeconds)
                     {
@@ -195,28 +195,28 @@ namespace Me.EldeLix.UnityUtility
             }
         }
         #endregion
-        private void OnSwipeTresholdPassed()
+        private void OnSwipeThresholdPassed()
         {
-            const float eightyFiveDegrees = 45;
+            const float fortyFiveDegrees = 45;
 
             float leftAngle = mouseStartDrag.VectorTo(Input.mousePosition).AngleWith(LeftDirection);
-            float rightAngle = mouseStartDrag.VectorTo(Input.mousePosition).AngleWith(RigthDirection);
+            float rightAngle = mouseStartDrag.VectorTo(Input.mousePosition).AngleWith(RightDirection);
             float downAngle = mouseStartDrag.VectorTo(Input.mousePosition).AngleWith(DownDirection);
             float upAngle = mouseStartDrag.VectorTo(Input.mousePosition).AngleWith(UpDirection);
 
-            if (Math.Abs(leftAngle) < eightyFiveDegrees)
+            if (Math.Abs(leftAngle) < fortyFiveDegrees)
             {
                 InvokeSwipeLeft();
             }
-            else if (Math.Abs(rightAngle) < eightyFiveDegrees)
+            else if (Math.Abs(rightAngle) < fortyFiveDegrees)
             {
                 InvokeSwipeRight();
             }
-            else if (Math.Abs(downAngle) < eightyFiveDegrees)
+            else if (Math.Abs(downAngle) < fortyFiveDegrees)
             {
                 InvokeSwipeDown();
             }
-            else if (Math.Abs(upAngle) < eightyFiveDegrees)
+            else if (Math.Abs(upAngle) < fortyFiveDegrees)
             {
                 InvokeSwipeUp();
             }
