@@ -27,7 +27,7 @@ namespace Me.EldeLix.UnityUtility
         private OrientationSide direction;
 
         // original vertices
-        private Vector3[] baseHeight;
+        private Vector3[] baseVertices;
 
         // cached meshfilter
         private Mesh mesh;
@@ -42,8 +42,8 @@ namespace Me.EldeLix.UnityUtility
             Facetize(mesh);
             mesh.MarkDynamic();
 
-            if (baseHeight == null)
-                baseHeight = mesh.vertices;
+            if (baseVertices == null)
+                baseVertices = mesh.vertices;
 
             mesh.RecalculateNormals();
         }
@@ -53,19 +53,19 @@ namespace Me.EldeLix.UnityUtility
             float time = Time.time;
 
             // Modify vertices
-            Vector3[] verticesCopy = new Vector3[baseHeight.Length];
+            Vector3[] verticesCopy = new Vector3[baseVertices.Length];
 
             for (int i = 0; i < verticesCopy.Length; i++)
             {
-                Vector3 vertex = baseHeight[i];
-                Vector3 twoDProjection = Vector3.Project(baseHeight[i], direction.GetDirection());
+                Vector3 vertex = baseVertices[i];
+                Vector3 twoDProjection = Vector3.Project(baseVertices[i], direction.GetDirection());
 
                 // Apply sine wave
                 vertex.y = (float)System.Math.Sin((time * speed + (twoDProjection.x + twoDProjection.y + twoDProjection.z)) * freqfency) * scale;
 
                 // Apply Perlin noise
                 float noiseValue = Mathf.Sin(time * noiseTimeScale);
-                vertex.y += Mathf.PerlinNoise(baseHeight[i].x + baseHeight[i].z, baseHeight[i].y + noiseValue) * noiseStrength;
+                vertex.y += Mathf.PerlinNoise(baseVertices[i].x + baseVertices[i].z, baseVertices[i].y + noiseValue) * noiseStrength;
 
                 verticesCopy[i] = vertex;
             }
