@@ -53,21 +53,21 @@ namespace Me.EldeLix.UnityUtility.UI
                 Vector3 intendedPosition;
 
                 float actualWidth = mainCamera.pixelHeight * hudDesignedAspectX / hudDesignedAspectY;
-                float centerOfScreenJ = mainCamera.pixelWidth/2f;
+                float centerOfScreenX = mainCamera.pixelWidth/2f;
 
                 switch ((Anchor)index)
                 {
                     case Anchor.None:
                     case Anchor.Center:
-                        position =         new Vector3(centerOfScreenJ,                            mainCamera.pixelHeight / 2f, distanceToPerpendicularLine);
+                        position =         new Vector3(centerOfScreenX,                            mainCamera.pixelHeight / 2f, distanceToPerpendicularLine);
                         intendedPosition = position;
                         break;
                     case Anchor.Left:
-                        position =         new Vector3(centerOfScreenJ - actualWidth / 2f, mainCamera.pixelHeight / 2f, distanceToPerpendicularLine);
+                        position =         new Vector3(centerOfScreenX - actualWidth / 2f, mainCamera.pixelHeight / 2f, distanceToPerpendicularLine);
                         intendedPosition = new Vector3(0,                                  mainCamera.pixelHeight / 2f, distanceToPerpendicularLine);
                         break;
                     case Anchor.Right:
-                        position =         new Vector3(centerOfScreenJ + actualWidth / 2f, mainCamera.pixelHeight / 2f, distanceToPerpendicularLine);
+                        position =         new Vector3(centerOfScreenX + actualWidth / 2f, mainCamera.pixelHeight / 2f, distanceToPerpendicularLine);
                         intendedPosition = new Vector3(mainCamera.pixelWidth,              mainCamera.pixelHeight / 2f, distanceToPerpendicularLine);
                         break;
                     default:
