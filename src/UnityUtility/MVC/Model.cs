@@ -14,9 +14,8 @@ namespace Me.EldeLix.UnityUtility.MVC
         {
             get
             {
-                FileStream writer = new FileStream(ModelPersistedInFile,
+                return new FileStream(ModelPersistedInFile,
                     FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
-                return writer;
             }
         }
 
@@ -24,9 +23,8 @@ namespace Me.EldeLix.UnityUtility.MVC
         {
             get
             {
-                FileStream reader = new FileStream(ModelPersistedInFile,
+                return new FileStream(ModelPersistedInFile,
                     FileMode.OpenOrCreate, FileAccess.Read, FileShare.Read);
-                return reader;
             }
         }
 
