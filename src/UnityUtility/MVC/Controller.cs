@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace Me.EldeLix.UnityUtility.MVC
 {
@@ -8,7 +7,6 @@ namespace Me.EldeLix.UnityUtility.MVC
     {
         private IEnumerator Start()
         {
-            Scene scene = SceneManager.GetActiveScene();
             GameObject containerGameObject = GameObject.Find(ModelContainer.ModelContainerName);
             Model model;
             if (containerGameObject == null)
