@@ -152,14 +152,14 @@ namespace Me.EldeLix.UnityUtility
             }
         }
 
-        public static void SetIndices(Mesh cloneMesh, int submesh, int[] tris)
+        public static void SetIndices(Mesh mesh, int submesh, int[] tris)
         {
-            cloneMesh.SetIndices(tris, cloneMesh.GetTopology(submesh), submesh);
+            mesh.SetIndices(tris, mesh.GetTopology(submesh), submesh);
         }
 
-        public static int[] GetIndices(Mesh cloneMesh, int submesh)
+        public static int[] GetIndices(Mesh mesh, int submesh)
         {
-            return cloneMesh.GetIndices(submesh);
+            return mesh.GetIndices(submesh);
         }
     }
 }
